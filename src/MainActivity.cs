@@ -100,6 +100,7 @@ namespace IXDETIX.XamarinForms.Droid
 
             // GMaps
             IXDETIX.XamarinForms.Helpers.PCLGeocoding.LaunchMap = LaunchMap;
+            IXDETIX.XamarinForms.Helpers.PCLGeocoding.GetAddress = IXDETIX.XamarinForms.Droid.Helpers.PCLGeocoding.GetAddress;
 
             // Phone
             IXDETIX.XamarinForms.Helpers.PCLPhone.LaunchPhone = LaunchPhone;
@@ -329,8 +330,12 @@ namespace IXDETIX.XamarinForms.Droid
             });
         }
 
+        int badgeCount = 0;
+
         void IncrementBadgeNumber()
         {
+            badgeCount++;
+            MainActivity.Instance.RunOnUiThread(() => { getNotificationManager().Notify(0, createNativeNotification(badgeCount, ApplicationInfo.LoadLabel(PackageManager).ToString())); });
         }
 
         /// <summary>
@@ -339,6 +344,7 @@ namespace IXDETIX.XamarinForms.Droid
         /// </summary>
         void SetBadgeNumber(int badgeNumber, string Message, List<string> Details)
         {
+            badgeCount = badgeNumber;
             try
             {
                 MainActivity.Instance.RunOnUiThread(() =>

@@ -4,9 +4,8 @@ using Android.OS;
 using Android.Util;
 using IXDETIX.XamarinForms.Droid.Helpers;
 using System;
-using Org.Json;
 using Android.Net;
-using IXDETIX.App.Data;
+using IXDETIX.XamarinForms.Classes;
 
 namespace IXDETIX.XamarinForms.Droid.BackgroundSync
 {
@@ -84,11 +83,10 @@ namespace IXDETIX.XamarinForms.Droid.BackgroundSync
                 Synchronization.Instance.Event_SendAlert_Triggered += Instance_Event_SendStatus_Triggered;
                 Synchronization.Instance.Event_ChunkUploadProgress_Triggered += Instance_Event_ChunkUploadProgress_Triggered;
 
-                string description = msg.Data.Get("Description").ToString();
-
                 switch (messageType)
                 {
                     case 1:
+                        string description = msg.Data.Get("Description").ToString();
 
                         SendToClient(2, "Upload", description);
                         Android.Util.Log.Debug(TAG, msg.Data.Get("FilePath").ToString());
@@ -104,6 +102,11 @@ namespace IXDETIX.XamarinForms.Droid.BackgroundSync
                     case 2:
 
                         Android.Util.Log.Debug(TAG, msg.Data.Get("APIUrl").ToString());
+                        // Every file waiting in the upload staging folder is sent in turn.
+                        foreach (string file in PCLFileSystem.GetFiles(PCLFileSystem.GetUploadStagingFolder()))
+                        {
+                            Synchronization.Instance.ChunkUpload(file, msg.Data.Get("APIUrl").ToString(), msg.Data.Get("SecurityToken").ToString(), true);
+                        }
                         break;
 
                     default:

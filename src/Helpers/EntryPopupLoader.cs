@@ -5,6 +5,8 @@ using Android.Content;
 using Android.Text;
 using Android.Views;
 
+[assembly: Dependency(typeof(IXDETIX.XamarinForms.Droid.Helpers.EntryPopupLoader))]
+
 namespace IXDETIX.XamarinForms.Droid.Helpers
 {
     /// <summary>

@@ -26,9 +26,9 @@ namespace IXDETIX.XamarinForms.Droid.Helpers
                     ((MainActivity)MainActivity.Instance).RunOnUiThread(delegate ()
                     {
                         Address address = addresses[0];
-                        // MaxAddressLineIndex is inclusive, so the last line is skipped; line 0 is
-                        // used when nothing else was added.
-                        for (int i = 0; i < address.MaxAddressLineIndex; i++)
+                        // MaxAddressLineIndex is inclusive, so every line up to it is taken; line 0
+                        // is used when nothing else was added.
+                        for (int i = 0; i <= address.MaxAddressLineIndex; i++)
                         {
                             strReturnedAddress.Append(address.GetAddressLine(i));
                             strReturnedAddress.Append(Environment.NewLine);

@@ -8,6 +8,7 @@ using System.Diagnostics;
 using ICSharpCode.SharpZipLib.Zip;
 using IXDETIX.XamarinForms.Droid.Helpers;
 using IXDETIX.XamarinForms.Helpers;
+using Rect = Android.Graphics.Rect;
 
 namespace IXDETIX.XamarinForms.Droid.Helpers
 {
@@ -38,9 +39,9 @@ namespace IXDETIX.XamarinForms.Droid.Helpers
 
                     using (Bitmap bitmap2 = Bitmap.CreateBitmap(bitmap, 0, 0, bitmap.Width, bitmap.Height, matrix, true))
                     {
-                        // OpenOrCreate does not truncate, so if the new JPEG is shorter than the
-                        // old file, trailing bytes of the old file stay behind it.
-                        using (var stream = new FileStream(fullpath, FileMode.OpenOrCreate, FileAccess.Write))
+                        // Create truncates, so no trailing bytes of the old file stay behind a
+                        // shorter JPEG.
+                        using (var stream = new FileStream(fullpath, FileMode.Create, FileAccess.Write))
                         {
                             // Quality 30 is heavy lossy compression; rotating the same file
                             // repeatedly degrades it each time.

@@ -8,6 +8,8 @@ using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using PCLJavascript = IXDETIX.XamarinForms.Helpers.PCLJavascript;
+using WebView = Android.Webkit.WebView;
+using Environment = System.Environment;
 namespace IXDETIX.XamarinForms.Droid.Helpers
 {
     /// <summary>

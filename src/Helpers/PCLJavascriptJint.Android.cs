@@ -10,6 +10,8 @@ using Jint.Parser;
 using Jint.Runtime;
 using PCLJavascript = IXDETIX.XamarinForms.Helpers.PCLJavascript;
 
+[assembly: ExportRenderer(typeof(PCLJavascript), typeof(PCLJavascriptJint))]
+
 
 namespace IXDETIX.XamarinForms.Droid.Helpers
 {

@@ -6,6 +6,8 @@ using System;
 using System.Drawing;
 using System.Text;
 using Xamarin.Forms;
+
+[assembly: Dependency(typeof(IXDETIX.XamarinForms.Droid.Helpers.PCLScanInterface))]
 namespace IXDETIX.XamarinForms.Droid.Helpers
 {
     /// <summary>

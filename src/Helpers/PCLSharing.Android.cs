@@ -31,10 +31,17 @@ namespace IXDETIX.XamarinForms.Droid.Helpers
         }
 
         /// <summary>
-        /// Does nothing; calling it sends no email.
+        /// Hands the subject, body and comma-separated recipients to an email app.
         /// </summary>
         public static void EmailFile(string subject, string body, string recipients)
         {
+            Intent email = new Intent(Intent.ActionSend);
+            email.SetType("message/rfc822");
+            email.PutExtra(Intent.ExtraEmail, recipients.Split(','));
+            email.PutExtra(Intent.ExtraSubject, subject);
+            email.PutExtra(Intent.ExtraText, body);
+            email.SetFlags(ActivityFlags.NewTask);
+            MainActivity.Instance.StartActivity(email);
         }
     }
 }

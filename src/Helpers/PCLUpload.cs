@@ -3,7 +3,6 @@ using Android.Content;
 using IXDETIX.XamarinForms.Droid.BackgroundSync;
 using Android.OS;
 using Android.Util;
-using Org.Json;
 using ICSharpCode.SharpZipLib.Zip;
 using PushSharp.Client;
 using Android.App;
@@ -18,6 +17,12 @@ namespace IXDETIX.XamarinForms.Droid.Helpers
 
         public static void BindToService()
         {
+            // The service is bound once; its connection carries every later upload message.
+            if (serviceConnection == null)
+            {
+                serviceConnection = new HttpServiceConnection(MainActivity.Instance);
+                MainActivity.Context.BindService(new Intent(MainActivity.Context, typeof(HttpService)), serviceConnection, Bind.AutoCreate);
+            }
         }
 
         public class HttpServiceConnection : Java.Lang.Object, IServiceConnection

@@ -65,11 +65,11 @@ namespace IXDETIX.XamarinForms.Droid.Renderers
                     lbl.Text = ((BPCircle)sender).Text;
                     break;
                 case "TextRGB":
-                    lbl.SetTextColor(Common.GetColorFromRGBString(((BPCircle)sender).TextRGB));
+                    lbl.SetTextColor(Helpers.Common.GetColorFromRGBString(((BPCircle)sender).TextRGB));
                     break;
-                case "RGB":
+                case "BackgroundRGB":
                     // message/count/notification badge
-                    MainLayout.SetBackgroundColor(Common.GetColorFromRGBString(((BPCircle)sender).BackgroundRGB));
+                    MainLayout.SetBackgroundColor(Helpers.Common.GetColorFromRGBString(((BPCircle)sender).BackgroundRGB));
                     break;
                 case "FileImageSource":
                     string image = ((BPCircle)sender).FileImageSource; 
@@ -116,7 +116,7 @@ namespace IXDETIX.XamarinForms.Droid.Renderers
                 lbl.SetMaxLines(1); 
                 lbl.TextSize = (float)circle.TextSize;
                 // Empty colour strings fall back to white text and, below, a black background.
-                lbl.SetTextColor(circle.TextRGB != "" ? Common.GetColorFromRGBString(circle.TextRGB) : Color.White);
+                lbl.SetTextColor(circle.TextRGB != "" ? Helpers.Common.GetColorFromRGBString(circle.TextRGB) : Color.White);
                 btn.SetBackgroundColor(Color.Transparent);
 
                 MainLayout.AddView(iv);
@@ -139,7 +139,7 @@ namespace IXDETIX.XamarinForms.Droid.Renderers
                     // change goes through the "TouchAction" case.
                     btn.Click += TouchAction;
                 } 
-                MainLayout.SetBackgroundColor(circle.BackgroundRGB != "" ? Common.GetColorFromRGBString(circle.BackgroundRGB) : Color.Black);
+                MainLayout.SetBackgroundColor(circle.BackgroundRGB != "" ? Helpers.Common.GetColorFromRGBString(circle.BackgroundRGB) : Color.Black);
 
                 SetNativeControl(MainLayout);
                

@@ -1,0 +1,9 @@
+namespace IXDETIX.XamarinForms
+{
+    /// <summary>
+    /// The shared code's name for the Android head's generated resource ids.
+    /// </summary>
+    public class R : Droid.Resource
+    {
+    }
+}
