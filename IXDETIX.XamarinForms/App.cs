@@ -28,6 +28,9 @@ namespace IXDETIX.XamarinForms
 
         public App()
         {
+            // The data folder and its upload staging and attachment folders exist from the start.
+            PCLFileSystem.CreateFolder(PCLFileSystem.GetUploadStagingFolder());
+            PCLFileSystem.CreateFolder(PCLFileSystem.GetAttachmentFolder());
             MainPage = new ContentPage();
         }
 

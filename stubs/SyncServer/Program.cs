@@ -1,5 +1,5 @@
 // Stand-in for the app's web server (Interface30.aspx) that takes uploads and hands out new files.
-// Speaks Synchronization's wire format: token in the "SecurityToken" header (401 missing, 403 wrong);
+// Answers only at /Interface30.aspx (404 elsewhere) in Synchronization's wire format: token in the "SecurityToken" header (401 missing, 403 wrong);
 //   POST ?action=upload&file=NAME&chunk=i&chunks=n (body: chunk bytes) -> received/NAME once whole;
 //   GET ?action=list -> names in outgoing/, one a line; GET ?action=download&file=NAME -> its bytes.
 using System;
@@ -72,6 +72,8 @@ namespace SyncServer
 
         int Handle(HttpListenerRequest request, ref byte[] body)
         {
+            if (request.Url.AbsolutePath != "/Interface30.aspx")
+                return 404;
             string given = request.Headers["SecurityToken"];
             if (string.IsNullOrEmpty(given))
                 return 401;

@@ -101,16 +101,19 @@ namespace Xamarin.Forms
         public global::Android.Views.View NativeView { get; internal set; }
     }
 
-    /// <summary>Names the renderer class that draws an element type; read by Platform.CreateRendererWithContext.</summary>
+    /// <summary>
+    /// Names the renderer class (second) that draws an element type (first, which Xamarin.Forms calls the
+    /// handled type); read by Platform.CreateRendererWithContext.
+    /// </summary>
     [AttributeUsage(AttributeTargets.Assembly, AllowMultiple = true)]
     public sealed class ExportRendererAttribute : HandlerAttribute
     {
-        internal readonly Type Handler, Target;
+        internal readonly Type Element, Renderer;
 
         public ExportRendererAttribute(Type handler, Type target) : base(handler, target)
         {
-            Handler = handler;
-            Target = target;
+            Element = handler;
+            Renderer = target;
         }
     }
 }

@@ -139,14 +139,17 @@ namespace Xamarin.Forms.Platform.Android
             if (e.NewElement == null) return;
             if (Control == null)
                 SetNativeControl(new global::Android.Widget.EditText(Context));
-            Control.Text = e.NewElement.SelectedItem?.ToString() ?? "";
+            Control.Text = Picked();
         }
+
+        // Read from the index: Xamarin.Forms updates SelectedItem only after SelectedIndex's PropertyChanged.
+        string Picked() => Element.SelectedIndex >= 0 && Element.SelectedIndex < Element.Items.Count ? Element.Items[Element.SelectedIndex] : "";
 
         protected override void OnElementPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             base.OnElementPropertyChanged(sender, e);
             if (e.PropertyName == Picker.SelectedIndexProperty.PropertyName)
-                Control.Text = Element.SelectedItem?.ToString() ?? "";
+                Control.Text = Picked();
         }
     }
 
@@ -193,7 +196,7 @@ namespace Xamarin.Forms.Platform.Android
             var exports = AppDomain.CurrentDomain.GetAssemblies().SelectMany(ExportsOf).ToList();
             Type handler = null;
             for (var type = element.GetType(); handler == null && type != null; type = type.BaseType)
-                handler = exports.FirstOrDefault(x => x.Target == type)?.Handler;
+                handler = exports.FirstOrDefault(x => x.Element == type)?.Renderer;
             if (handler == null)
                 throw new InvalidOperationException("No renderer is exported for " + element.GetType().FullName);
 
