@@ -301,7 +301,6 @@ namespace Android.Views
         {
             public int LeftMargin, TopMargin, RightMargin, BottomMargin;
             public MarginLayoutParams(int width, int height) : base(width, height) { }
-            public void SetMargins(int left, int top, int right, int bottom) { LeftMargin = left; TopMargin = top; RightMargin = right; BottomMargin = bottom; }
         }
     }
 
@@ -351,5 +350,5 @@ namespace Android.Views
 namespace Android.Views.InputMethods
 {
     // Only named in usings by the app.
-    public enum ImeAction { ImeNull = 0, None = 1, Go = 2, Search = 3, Send = 4, Next = 5, Done = 6 }
+    public enum ImeAction { }
 }

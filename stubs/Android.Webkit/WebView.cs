@@ -63,11 +63,7 @@ namespace Android.Webkit
         public string Message() => message;
     }
 
-    public class JsResult : Java.Lang.Object
-    {
-        public void Confirm() { }
-        public void Cancel() { }
-    }
+    public class JsResult : Java.Lang.Object { }
 
     public class WebView : Android.Views.View
     {
