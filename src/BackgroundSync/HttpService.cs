@@ -97,6 +97,7 @@ namespace IXDETIX.XamarinForms.Droid.BackgroundSync
                         Synchronization.Instance.ChunkUpload(msg.Data.Get("FilePath").ToString(), msg.Data.Get("APIUrl").ToString(), msg.Data.Get("SecurityToken").ToString(), true);
                         IXDETIX.XamarinForms.Droid.Helpers.PCLDevice.ShowToast("Upload " + description + " is Complete");
                         SendToClient(2, "Done", description);
+                        SendToClient(1, "Download", description);
                         break;
 
                     case 2:

@@ -137,7 +137,8 @@ namespace IXDETIX.XamarinForms.Droid.Helpers
                 bundle.PutString("SecurityToken", App.CurrentUser.SecurityToken);
                 msg.Data = bundle;
                 // ReplyTo is where the service sends its "Upload", progress and "Done"
-                // notifications; without it, the service runs the upload but reports nothing back.
+                // notifications, then What 1 to download new data; without it, the service runs
+                // the upload but reports nothing back and nothing is downloaded.
                 msg.ReplyTo = messenger;
                 try
                 {

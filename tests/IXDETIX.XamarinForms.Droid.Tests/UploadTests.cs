@@ -4,7 +4,6 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using Android;
-using Android.OS;
 using IXDETIX.XamarinForms.Classes;
 using Xunit;
 using Shared = IXDETIX.XamarinForms.Helpers;
@@ -113,22 +112,21 @@ namespace IXDETIX.XamarinForms.Droid.Tests
         public void WhatOneDownloadsTheServersNewFilesIntoTheDataFolder()
         {
             string data = Shared.PCLFileSystem.GetDataFolder();
-            Shared.PCLUpload.UploadFile(MakeFile(data, name + ".bin", 10), "Report", UploadPage);
+            string upload = MakeFile(data, name + ".bin", 10);
             string fresh = MakeFile(server.OutgoingFolder, name + "-new.bin", 3000);
             File.WriteAllText(Path.Combine(server.OutgoingFolder, name + "-kept.txt"), "server");
             File.WriteAllText(Path.Combine(data, name + "-kept.txt"), "local");
 
-            new Messenger(new Droid.Helpers.PCLUpload.HttpServiceClientHandler()).Send(Message.Obtain(null, 1));
+            // With a wrong token the server refuses the upload and nothing arrives.
+            App.CurrentUser.SecurityToken = "wrong";
+            Shared.PCLUpload.UploadFile(upload, "Report", UploadPage);
+            Assert.False(File.Exists(Path.Combine(data, name + "-new.bin")));
+
+            App.CurrentUser.SecurityToken = Token;
+            Shared.PCLUpload.UploadFile(upload, "Report", UploadPage);
 
             Assert.Equal(File.ReadAllBytes(fresh), File.ReadAllBytes(Path.Combine(data, name + "-new.bin")));
             Assert.Equal("local", File.ReadAllText(Path.Combine(data, name + "-kept.txt")));
-
-            // With a wrong token the server refuses and nothing arrives.
-            File.Delete(Path.Combine(data, name + "-new.bin"));
-            App.CurrentUser.SecurityToken = "wrong";
-            Shared.PCLUpload.UploadFile(Path.Combine(data, name + ".bin"), "Report", UploadPage);
-            new Messenger(new Droid.Helpers.PCLUpload.HttpServiceClientHandler()).Send(Message.Obtain(null, 1));
-            Assert.False(File.Exists(Path.Combine(data, name + "-new.bin")));
         }
     }
 }
