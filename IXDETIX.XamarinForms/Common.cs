@@ -9,7 +9,7 @@ namespace IXDETIX.XamarinForms
 {
     public static class Common
     {
-        // A fixed app key: SHA-256 of the app's name.
+        // A fixed app key: SHA-256 of a fixed phrase naming the app's data at rest.
         static readonly byte[] key = SHA256.Create().ComputeHash(Encoding.UTF8.GetBytes("IXDETIX.XamarinForms data at rest"));
 
         public static string DataFolder => PCLFileSystem.GetDataFolder();
