@@ -199,10 +199,10 @@ namespace IXDETIX.XamarinForms.Droid
                         LoadApplication(formsApp);
                     }
                 }
-                else
+                else if (ActivityCompat.ShouldShowRequestPermissionRationale(this, "android.permission.WRITE_EXTERNAL_STORAGE"))
                 {
                     // A denial asks again at once, so the app stays unloaded until storage is
-                    // granted.
+                    // granted; after "don't ask again" Android would deny at once, so it stops asking.
                     ActivityCompat.RequestPermissions(this, new String[] { "android.permission.WRITE_EXTERNAL_STORAGE" }, 1);
                 }
             }
@@ -216,28 +216,34 @@ namespace IXDETIX.XamarinForms.Droid
         {
             if (Android.OS.Build.VERSION.SdkInt >= (BuildVersionCodes)23)
             {
-                // Each missing permission is requested on its own with the same code 0, which the
-                // result callback does not act on.
+                // The missing permissions are requested together, since Android handles one request
+                // at a time; code 0 is not acted on by the result callback.
                 int PERMISSION_REQUESTS_ID = 0;
+                List<String> missing = new List<String>();
 
                 if (ContextCompat.CheckSelfPermission(this, "android.permission.WRITE_EXTERNAL_STORAGE") != Permission.Granted)
                 {
-                    ActivityCompat.RequestPermissions(this, new String[] { "android.permission.WRITE_EXTERNAL_STORAGE" }, PERMISSION_REQUESTS_ID);
+                    missing.Add("android.permission.WRITE_EXTERNAL_STORAGE");
                 }
 
                 if (ContextCompat.CheckSelfPermission(this, "android.permission.ACCESS_FINE_LOCATION") != Permission.Granted)
                 {
-                    ActivityCompat.RequestPermissions(this, new String[] { "android.permission.ACCESS_FINE_LOCATION" }, PERMISSION_REQUESTS_ID);
+                    missing.Add("android.permission.ACCESS_FINE_LOCATION");
                 }
 
                 if (ContextCompat.CheckSelfPermission(this, "android.permission.ACCESS_COARSE_LOCATION") != Permission.Granted)
                 {
-                    ActivityCompat.RequestPermissions(this, new String[] { "android.permission.ACCESS_COARSE_LOCATION" }, PERMISSION_REQUESTS_ID);
+                    missing.Add("android.permission.ACCESS_COARSE_LOCATION");
                 }
 
                 if (ContextCompat.CheckSelfPermission(this, "android.permission.CAMERA") != Permission.Granted)
                 {
-                    ActivityCompat.RequestPermissions(this, new String[] { "android.permission.CAMERA" }, PERMISSION_REQUESTS_ID);
+                    missing.Add("android.permission.CAMERA");
+                }
+
+                if (missing.Count > 0)
+                {
+                    ActivityCompat.RequestPermissions(this, missing.ToArray(), PERMISSION_REQUESTS_ID);
                 }
 
                 // Only storage decides the result; location and camera may still be pending or
@@ -436,11 +442,9 @@ namespace IXDETIX.XamarinForms.Droid
                 Instance.RunOnUiThread(() =>
                 {
                     var browser = new Android.Webkit.WebView(Context);
-                    browser.LoadData(html, "text/html", "UTF-8");
-
-                    var printManager = (PrintManager)this.GetSystemService(Context.PrintService);
-                    printManager.Print("Digital Workorder", browser.CreatePrintDocumentAdapter(), null);
-                    browser.Dispose();
+                    // The page loads asynchronously, so PrintClient prints it once it has finished.
+                    browser.SetWebViewClient(new PrintClient(this));
+                    browser.LoadDataWithBaseURL(null, html, "text/html", "UTF-8", null);
                 });
             }
             else {
@@ -451,6 +455,23 @@ namespace IXDETIX.XamarinForms.Droid
                 builder.Show();  
             }
 
+        }
+
+        class PrintClient : WebViewClient
+        {
+            readonly Activity activity;
+
+            public PrintClient(Activity activity)
+            {
+                this.activity = activity;
+            }
+
+            public override void OnPageFinished(Android.Webkit.WebView view, string url)
+            {
+                var printManager = (PrintManager)activity.GetSystemService(Context.PrintService);
+                printManager.Print("Digital Workorder", view.CreatePrintDocumentAdapter(), null);
+                view.Dispose();
+            }
         }
     }
 }

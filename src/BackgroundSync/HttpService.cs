@@ -119,6 +119,8 @@ namespace IXDETIX.XamarinForms.Droid.BackgroundSync
             catch (Exception tmpEx)
             {
                 Log.Debug(TAG, "1.5:" + tmpEx.Message);
+                // The client is told, so its upload status does not stay at "Upload".
+                SendToClient(2, "Failed", tmpEx.Message);
             }
             finally
             {

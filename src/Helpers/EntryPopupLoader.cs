@@ -21,8 +21,8 @@ namespace IXDETIX.XamarinForms.Droid.Helpers
             EditText edit = new EditText(Forms.Context) { Text = popup.Text };
             if (popup.IsSecure)
             {
-                // Only the variation bits are set, with no class bits such as text.
-                edit.InputType = InputTypes.TextVariationPassword;
+                // A password variation counts only with the text class, so both are set.
+                edit.InputType = InputTypes.ClassText | InputTypes.TextVariationPassword;
             }
             if (popup.IsMultiline)
             {

@@ -12,7 +12,7 @@ namespace IXDETIX.XamarinForms.Droid.Helpers
         /// </summary>
         public static string ComputeSHA1Hash(byte[] key, string data)
         {
-            HMACSHA1 hmacSha1 = new HMACSHA1();
+            using HMACSHA1 hmacSha1 = new HMACSHA1();
             hmacSha1.Key = key;
             byte[] buffer = Encoding.ASCII.GetBytes(data);
             byte[] encryptedResult = hmacSha1.ComputeHash(buffer);

@@ -316,10 +316,13 @@ namespace IXDETIX.XamarinForms.Droid.Helpers
                 DeleteFile(FileName + ".backup");
 
             }
-            catch
+            catch (Exception ex)
             {
+                App.LogError("Common.SaveFile : " + ex.Message + ex.StackTrace);
                 CopyFile(FileName + ".backup", FileName);
                 DeleteFile(FileName + ".backup");
+                // The old content is back, so the file is not flagged dirty.
+                return;
             }
             if (setdirty == true)
             {
@@ -525,19 +528,19 @@ namespace IXDETIX.XamarinForms.Droid.Helpers
             {
                 filestosort.Add(new FileNameWithDate(filename, File.GetCreationTime(filename)));
             }
-            // The names are joined with commas and then split again, so a path containing a comma
-            // comes back as two entries, and no matches gives { "" }.
+            // The names are joined with NUL, which no path holds, and then split again; no matches
+            // gives no entries.
             string retstr = "";
             foreach (FileNameWithDate fndate in filestosort.OrderBy(o => o.CreatedDate))
             {
-                retstr += fndate.FileName + ",";
+                retstr += fndate.FileName + "\0";
             }
-            if (retstr.EndsWith(","))
+            if (retstr.EndsWith("\0", StringComparison.Ordinal))
             {
                 retstr = retstr.Substring(0, retstr.Length - 1);
             }
 
-            return retstr.Split(',');
+            return retstr.Split(new[] { '\0' }, StringSplitOptions.RemoveEmptyEntries);
         }
         public static string[] GetFiles(string DirectoryName)
         {

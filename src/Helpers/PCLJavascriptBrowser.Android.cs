@@ -121,8 +121,7 @@ namespace IXDETIX.XamarinForms.Droid.Helpers
 
         public void ReturnResult()
         {
-            // The fields sent here belong to the most recent EvaluateJavascript call; overlapping
-            // calls overwrite each other's state.
+            // The fields sent here belong to the evaluation that the UI thread ran last.
             if (PCLJavascriptObject.ResultReceived != null)
             {
                 PCLJavascriptObject.ResultReceived(this.WorkItemObject, this.ResultString, this.JavaScriptString, this.FormulaString);
@@ -155,9 +154,15 @@ namespace IXDETIX.XamarinForms.Droid.Helpers
                 // single expression.
                 this.JavaScriptString = script + Environment.NewLine + "function f(){return " + formula + ";}" + Environment.NewLine + "console.log(f());";
             }
+            string javaScript = this.JavaScriptString;
              ((Activity)MainActivity.Instance).RunOnUiThread(() =>
            {
-
+               // Calls made before the UI thread gets to this one have changed the fields since,
+               // so they are set again for this call's own script, formula and work item.
+               this.ResultString = "";
+               this.JavaScriptString = javaScript;
+               this.FormulaString = formula;
+               WorkItemObject = workitem;
 
                this._webView.LoadData("<html><head></head><body></body></html>", "text/html", "UTF-8");
                // EvaluateJavascript exists only from API 19; older versions fall back to a

@@ -13,11 +13,11 @@ namespace IXDETIX.XamarinForms.Droid.Helpers
         /// </summary>
         public static void ShareFile(string file, string mimetype)
         {
-            Android.Net.Uri path = Android.Net.Uri.Parse(@"file:///" + file);
+            Android.Net.Uri path = Android.Support.V4.Content.FileProvider.GetUriForFile(MainActivity.Instance, MainActivity.Instance.PackageName + ".fileprovider", new Java.IO.File(file));
 
             Intent intentScrubberPDF = new Intent(Intent.ActionView);
             intentScrubberPDF.SetDataAndType(path, "application/pdf");
-            intentScrubberPDF.SetFlags(ActivityFlags.NewTask | ActivityFlags.ClearWhenTaskReset);
+            intentScrubberPDF.SetFlags(ActivityFlags.NewTask | ActivityFlags.ClearWhenTaskReset | ActivityFlags.GrantReadUriPermission);
 
             try
             {

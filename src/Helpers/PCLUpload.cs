@@ -278,7 +278,10 @@ namespace IXDETIX.XamarinForms.Droid.Helpers
                     App.NotificationsObject.NotificationReceived(package);
 
             }
-            catch { }
+            catch (Exception ex)
+            {
+                Android.Util.Log.Error(PushHandlerBroadcastReceiver.TAG, "GCM Message not handled: " + ex.Message);
+            }
         }
 
         protected override bool OnRecoverableError(Context context, string errorId)

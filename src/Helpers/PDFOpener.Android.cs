@@ -16,23 +16,23 @@ namespace IXDETIX.XamarinForms.Droid.Helpers
         /// </summary>
         public static void OpenPdf(string filePath)
         {
-            // Three slashes plus an absolute path yields four; file URIs given to other apps fail
-            // on newer Android versions.
-            Uri parsed = Uri.Parse("file:///" + filePath);
+            // Other apps get a content URI from the app's FileProvider, since file URIs given to
+            // them fail from Android 7.
+            Uri parsed = Android.Support.V4.Content.FileProvider.GetUriForFile(Forms.Context, Forms.Context.PackageName + ".fileprovider", new File(filePath));
             Intent intent = new Intent(Intent.ActionView);
 
             //file extension
             var extension = Path.GetExtension(filePath).ToLower();
 
             //file Mime type 
-            var mimetype = MimeTypeMap.Singleton.GetMimeTypeFromExtension(Path.GetExtension(filePath).ToLower().Substring(1));
+            var mimetype = MimeTypeMap.Singleton.GetMimeTypeFromExtension(Path.GetExtension(filePath).ToLower().TrimStart('.'));
 
             //open file
             intent.SetDataAndType(parsed, mimetype);
 
             // NewTask is needed because the start goes through an application context rather than
-            // an activity.
-            intent.SetFlags(ActivityFlags.NewTask | ActivityFlags.ClearWhenTaskReset);
+            // an activity; the viewer is granted reading the content URI.
+            intent.SetFlags(ActivityFlags.NewTask | ActivityFlags.ClearWhenTaskReset | ActivityFlags.GrantReadUriPermission);
 
             try
             {

@@ -65,26 +65,28 @@ namespace IXDETIX.XamarinForms.Droid.Renderers
                     lbl.Text = ((BPCircle)sender).Text;
                     break;
                 case "TextRGB":
-                    lbl.SetTextColor(Helpers.Common.GetColorFromRGBString(((BPCircle)sender).TextRGB));
+                    lbl.SetTextColor(!string.IsNullOrEmpty(((BPCircle)sender).TextRGB) ? Helpers.Common.GetColorFromRGBString(((BPCircle)sender).TextRGB) : Color.White);
                     break;
                 case "BackgroundRGB":
                     // message/count/notification badge
-                    MainLayout.SetBackgroundColor(Helpers.Common.GetColorFromRGBString(((BPCircle)sender).BackgroundRGB));
+                    MainLayout.SetBackgroundColor(!string.IsNullOrEmpty(((BPCircle)sender).BackgroundRGB) ? Helpers.Common.GetColorFromRGBString(((BPCircle)sender).BackgroundRGB) : Color.Black);
                     break;
                 case "FileImageSource":
                     string image = ((BPCircle)sender).FileImageSource; 
                     // An empty image name falls back to the "ticket" drawable.
-                    if (image == "") image = "ticket";
+                    if (string.IsNullOrEmpty(image)) image = "ticket";
                     //ok to just add it, it only contains one image
                     int imageResourceId = Resources.GetIdentifier(image.Replace(".png", ""), "drawable", Context.PackageName);
-                    iv.SetImageDrawable(Resources.GetDrawable(imageResourceId));
+                    // A name with no drawable (id 0) clears the image.
+                    iv.SetImageDrawable(imageResourceId != 0 ? Resources.GetDrawable(imageResourceId) : null);
 
                     break;
                 case "TouchAction":
                     // Removing before adding keeps exactly one handler attached, however often the
-                    // property changes.
+                    // property changes; none is attached while TouchAction is null.
                     btn.Click -= TouchAction;
-                    btn.Click += TouchAction;
+                    if (((BPCircle)sender).TouchAction != null)
+                        btn.Click += TouchAction;
                     break;
                 default :
                     CreateCircle();
@@ -94,7 +96,8 @@ namespace IXDETIX.XamarinForms.Droid.Renderers
 
         /// <summary>
         /// Replaces all child views and the native control, so any earlier references to iv, lbl or
-        /// btn become stale. Errors are swallowed, leaving the previous control in place.
+        /// btn become stale. Errors are logged, leaving the previous control in place while the
+        /// fields may hold the new, unattached views.
         /// </summary>
         private void CreateCircle()
         {
@@ -116,18 +119,19 @@ namespace IXDETIX.XamarinForms.Droid.Renderers
                 lbl.SetMaxLines(1); 
                 lbl.TextSize = (float)circle.TextSize;
                 // Empty colour strings fall back to white text and, below, a black background.
-                lbl.SetTextColor(circle.TextRGB != "" ? Helpers.Common.GetColorFromRGBString(circle.TextRGB) : Color.White);
+                lbl.SetTextColor(!string.IsNullOrEmpty(circle.TextRGB) ? Helpers.Common.GetColorFromRGBString(circle.TextRGB) : Color.White);
                 btn.SetBackgroundColor(Color.Transparent);
 
                 MainLayout.AddView(iv);
                 MainLayout.AddView(lbl);
                 MainLayout.AddView(btn);
   
-                if(circle.FileImageSource!="")
+                if(!string.IsNullOrEmpty(circle.FileImageSource))
                 {
                     //ok to just add it, it only contains one image
                     int imageResourceId = Resources.GetIdentifier(circle.FileImageSource.Replace(".png", ""), "drawable", Context.PackageName);
-                    iv.SetImageDrawable(Resources.GetDrawable(imageResourceId));
+                    if (imageResourceId != 0)
+                        iv.SetImageDrawable(Resources.GetDrawable(imageResourceId));
                 }
                 if (circle.Text!="")
                 {
@@ -139,14 +143,15 @@ namespace IXDETIX.XamarinForms.Droid.Renderers
                     // change goes through the "TouchAction" case.
                     btn.Click += TouchAction;
                 } 
-                MainLayout.SetBackgroundColor(circle.BackgroundRGB != "" ? Helpers.Common.GetColorFromRGBString(circle.BackgroundRGB) : Color.Black);
+                MainLayout.SetBackgroundColor(!string.IsNullOrEmpty(circle.BackgroundRGB) ? Helpers.Common.GetColorFromRGBString(circle.BackgroundRGB) : Color.Black);
 
                 SetNativeControl(MainLayout);
                
              
             }
-            catch (Exception)
+            catch (Exception ex)
             { 
+                Log.Error("BPCircleRenderer", ex.ToString());
             }
         }
 

@@ -202,7 +202,7 @@ namespace IXDETIX.XamarinForms.Droid.Renderers
         CheckBox check = new CheckBox(_context);
 
         tv.Text = _DataSource.Values.ElementAt(position);
-        check.Checked = _PickerMultiple.SelectedValues.Contains(tv.Text);
+        check.Checked = (_PickerMultiple.SelectedValues ?? "").Split(',').Contains(tv.Text);
         check.Tag = tv.Text;
         check.CheckedChange += check_CheckedChange;
 
@@ -218,7 +218,7 @@ namespace IXDETIX.XamarinForms.Droid.Renderers
         string checktag = check.Tag.ToString();
         if (check.Checked)
         {
-          if (!_PickerMultiple.SelectedValues.Contains(checktag))
+          if (!(_PickerMultiple.SelectedValues ?? "").Split(',').Contains(checktag))
           {
             // Appends ",value"; the leading comma is trimmed below, so "" becomes "A" after
             // checking A.
@@ -228,10 +228,10 @@ namespace IXDETIX.XamarinForms.Droid.Renderers
         else
         {
 
-          if (_PickerMultiple.SelectedValues.Contains(checktag))
+          if (_PickerMultiple.SelectedValues.Split(',').Contains(checktag))
           {
-            // Removing B from "A,B,C" leaves "A,,C", which the cleanup below turns into "A,C".
-            _PickerMultiple.SelectedValues = _PickerMultiple.SelectedValues.Replace(checktag, "");
+            // Only whole values are removed: taking B from "A,AB,B" leaves "A,AB".
+            _PickerMultiple.SelectedValues = string.Join(",", _PickerMultiple.SelectedValues.Split(',').Where(v => v != checktag));
           }
         }
 

@@ -41,8 +41,10 @@ namespace IXDETIX.XamarinForms.Droid.Renderers
           webView.SetWebViewClient(new Client(this));
           webView.SetWebChromeClient(new ChromeClient());
           // The injected Native() script calls Xamarin.call, so the name registered here must stay
-          // "Xamarin".
-          webView.AddJavascriptInterface(new Xamarin(this), "Xamarin");
+          // "Xamarin". Below API 17 a page could reach every public method of the object through
+          // reflection, so it is registered only from API 17.
+          if ((int)Build.VERSION.SdkInt >= 17)
+            webView.AddJavascriptInterface(new Xamarin(this), "Xamarin");
           // Reports PreferredHeight before any page loads, so the element starts at that height.
           webviewer.LoadFinished(webviewer.PreferredHeight);
           SetNativeControl(webView);
@@ -87,7 +89,7 @@ namespace IXDETIX.XamarinForms.Droid.Renderers
 
     void LoadHTML(string html)
     {
-      webView.LoadData(html, "text/html", null);
+      webView.LoadDataWithBaseURL(null, html, "text/html", null, null);
       this.InjectNativeFunctionScript();
     }
 

@@ -18,8 +18,8 @@ namespace Android.App
         public virtual void OnRequestPermissionsResult(int requestCode, string[] permissions, [GeneratedEnum] Permission[] grantResults) { }
         public virtual bool OnPrepareOptionsMenu(Android.Views.IMenu menu) => true;
 
-        /// <summary>The caller is on the main thread, so the action runs at once.</summary>
-        public void RunOnUiThread(Action action) { action(); }
+        /// <summary>On the main thread the action runs at once; from a background thread it waits on the main queue.</summary>
+        public void RunOnUiThread(Action action) { if (Host.OnMainThread) action(); else Host.Post(action); }
 
         public void Finish()
         {

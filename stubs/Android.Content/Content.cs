@@ -53,6 +53,8 @@ namespace Android.Content
                 Host.Post(() => Activity.Launch(intent));
                 return;
             }
+            if (intent.Data?.Scheme == "file" && AppManifest.TargetSdk >= 24)
+                throw new Android.OS.FileUriExposedException(intent.Data + " exposed beyond app through Intent.getData()");
             if (!actions.Contains(intent.Action) || intent.Type == null && !schemes.Contains(intent.Data?.Scheme))
                 throw new ActivityNotFoundException("No Activity found to handle " + intent);
             Host.StartedIntents.Add(intent);
@@ -84,7 +86,7 @@ namespace Android.Content
     public enum Bind { AutoCreate = 1 }
 
     [Flags]
-    public enum ActivityFlags { ClearWhenTaskReset = 0x80000, NewTask = 0x10000000 }
+    public enum ActivityFlags { GrantReadUriPermission = 0x1, ClearWhenTaskReset = 0x80000, NewTask = 0x10000000 }
 
     public class ComponentName : Java.Lang.Object
     {
@@ -164,6 +166,11 @@ namespace Android.Content.PM
         static XElement Root => root ?? (root = XDocument.Load(Path.Combine(AppContext.BaseDirectory, "AndroidManifest.xml")).Root);
 
         public static string Package => (string)Root.Attribute("package");
+        public static int TargetSdk => (int?)Root.Element("uses-sdk")?.Attribute(android + "targetSdkVersion") ?? 1;
+        /// <summary>The android:resource of the meta-data the provider with this authority names, null when there is none.</summary>
+        public static string ProviderResource(string authority, string metaData) => (string)Root.Descendants("provider")
+            .Where(p => (string)p.Attribute(android + "authorities") == authority).Elements("meta-data")
+            .FirstOrDefault(m => (string)m.Attribute(android + "name") == metaData)?.Attribute(android + "resource");
         public static string Label => (string)Root.Element("application")?.Attribute(android + "label");
         /// <summary>The android:name of every element of this kind (uses-permission, receiver, service).</summary>
         public static IEnumerable<string> Names(string element) => Root.Descendants(element).Select(e => (string)e.Attribute(android + "name"));

@@ -18,12 +18,17 @@ namespace Android
         /// <summary>How a person answers a permission prompt: true grants.</summary>
         public static bool AnswerPermissions = true;
 
-        internal static readonly HashSet<string> granted = new HashSet<string>();
+        internal static readonly HashSet<string> granted = new HashSet<string>(), denied = new HashSet<string>(), neverAsk = new HashSet<string>();
+        internal static bool permissionRequestPending;
         internal static readonly List<Address> places = new List<Address>();
         static readonly Dictionary<string, int> denials = new Dictionary<string, int>();
+        static readonly HashSet<string> denyForever = new HashSet<string>();
 
         /// <summary>The next <paramref name="times"/> prompts for this permission are denied.</summary>
         public static void DenyNext(string permission, int times) { denials[permission] = times; }
+
+        /// <summary>The next prompt for this permission is denied with "don't ask again" ticked: later requests are denied without a prompt.</summary>
+        public static void DenyForever(string permission) { denyForever.Add(permission); }
 
         /// <summary>A place the geocoder knows, with its address lines.</summary>
         public static void AddPlace(double latitude, double longitude, params string[] addressLines)
@@ -40,8 +45,13 @@ namespace Android
                 denials[permission] = n - 1;
                 grant = false;
             }
+            if (denyForever.Remove(permission))
+            {
+                grant = false;
+                neverAsk.Add(permission);
+            }
             Show("Permission " + (grant ? "granted" : "denied") + ": " + permission);
-            if (grant) granted.Add(permission);
+            if (grant) granted.Add(permission); else denied.Add(permission);
             return grant;
         }
 
@@ -54,7 +64,11 @@ namespace Android
             PrintJobs.Clear();
             AnswerPermissions = true;
             granted.Clear();
+            denied.Clear();
+            neverAsk.Clear();
+            permissionRequestPending = false;
             denials.Clear();
+            denyForever.Clear();
             places.Clear();
             PushSharp.Client.PushClient.RegistrationId = null;
             MWBarcodeScanner.Scanner.Open = null;

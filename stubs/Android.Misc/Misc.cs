@@ -1,7 +1,7 @@
 // Stand-in for the smaller Android pieces the app uses: Android.Util.Log (to standard error), Android.Net.Uri,
 // Android.Locations (a geocoder that answers from the places given through Host.AddPlace), Android.Print (the
 // print service queues the job), Android.Runtime, Android.Support.V4 permissions (answered through the main
-// queue), Android.Widget.Toast, and namespaces the app names only in usings.
+// queue) and FileProvider, Android.Widget.Toast, and namespaces the app names only in usings.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -116,6 +116,29 @@ namespace Android.Support.V4.Content
         public static Permission CheckSelfPermission(Context context, string permission) =>
             Host.granted.Contains(permission) ? Permission.Granted : Permission.Denied;
     }
+
+    /// <summary>
+    /// Content URIs that let other apps read the app's files: a file under an external-path root of the paths
+    /// resource that the manifest's provider for the authority names gets content://authority/name/relative-path.
+    /// </summary>
+    public class FileProvider : Java.Lang.Object
+    {
+        public static Android.Net.Uri GetUriForFile(Context context, string authority, Java.IO.File file)
+        {
+            string resource = AppManifest.ProviderResource(authority, "android.support.FILE_PROVIDER_PATHS")
+                ?? throw new Java.Lang.IllegalArgumentException("Couldn't find meta-data for provider with authority " + authority);
+            var paths = System.Xml.Linq.XDocument.Load(System.IO.Path.Combine(AppContext.BaseDirectory, "Resources", "xml", resource.Replace("@xml/", "") + ".xml"));
+            string path = System.IO.Path.GetFullPath(file.Path);
+            foreach (var root in paths.Root.Elements("external-path"))
+            {
+                string dir = System.IO.Path.GetFullPath(System.IO.Path.Combine(Android.OS.Environment.ExternalStorageDirectory.Path, (string)root.Attribute("path") ?? ".")).TrimEnd('/') + "/";
+                if (path.StartsWith(dir))
+                    return Android.Net.Uri.Parse("content://" + authority + "/" + (string)root.Attribute("name") + "/"
+                        + string.Join("/", path.Substring(dir.Length).Split('/').Select(System.Uri.EscapeDataString)));
+            }
+            throw new Java.Lang.IllegalArgumentException("Failed to find configured root that contains " + path);
+        }
+    }
 }
 
 namespace Android.Support.V4.App
@@ -128,20 +151,33 @@ namespace Android.Support.V4.App
         }
 
         /// <summary>
-        /// Prompts for each permission declared in the manifest and not yet granted; the answers come after the
-        /// current callback returns (the main queue) and go to the activity's OnRequestPermissionsResult.
-        /// Undeclared permissions are denied without a prompt.
+        /// Prompts for each permission declared in the manifest, not yet granted and not denied for good; the answers
+        /// come after the current callback returns (the main queue) and go to the activity's OnRequestPermissionsResult.
+        /// Undeclared permissions are denied without a prompt. As on Android, one request is handled at a time: a
+        /// request made while another waits is answered at once with no permissions and no results.
         /// </summary>
         public static void RequestPermissions(Activity activity, string[] permissions, int requestCode)
         {
-            var ask = permissions.Where(p => !Host.granted.Contains(p) && AppManifest.Names("uses-permission").Contains(p)).ToList();
+            if (Host.permissionRequestPending)
+            {
+                Android.Util.Log.Warn("Activity", "Can request only one set of permissions at a time");
+                activity.OnRequestPermissionsResult(requestCode, new string[0], new Permission[0]);
+                return;
+            }
+            Host.permissionRequestPending = true;
+            var ask = permissions.Where(p => !Host.granted.Contains(p) && !Host.neverAsk.Contains(p) && AppManifest.Names("uses-permission").Contains(p)).ToList();
             foreach (var p in ask) Host.Show("Permission requested: " + p + " (code " + requestCode + ")");
             Host.Post(() =>
             {
+                Host.permissionRequestPending = false;
                 var results = permissions.Select(p => Host.granted.Contains(p) || ask.Contains(p) && Host.Answer(p) ? Permission.Granted : Permission.Denied);
                 activity.OnRequestPermissionsResult(requestCode, permissions, results.ToArray());
             });
         }
+
+        /// <summary>True after a denial, unless "don't ask again" was ticked.</summary>
+        public static bool ShouldShowRequestPermissionRationale(Activity activity, string permission) =>
+            Host.denied.Contains(permission) && !Host.neverAsk.Contains(permission);
     }
 }
 

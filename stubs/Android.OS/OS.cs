@@ -1,7 +1,7 @@
 // Stand-in for Android.OS: Bundle, Message, Messenger, Handler and IBinder as in-memory objects (a message sent
 // through a Messenger reaches its Handler at once, as when binding a service in the same process), Build (the
 // device runs API 28, Android 9), Environment (external storage is the folder named by EXTERNAL_STORAGE, or a
-// folder under the temp folder), Process and RemoteException.
+// folder under the temp folder), Process, RemoteException and FileUriExposedException.
 using System.Collections.Generic;
 using System.IO;
 
@@ -71,6 +71,12 @@ namespace Android.OS
             public static string Sdk => "28";
             public static BuildVersionCodes SdkInt => BuildVersionCodes.P;
         }
+    }
+
+    /// <summary>Thrown when a file: URI leaves an app that targets API 24 or later.</summary>
+    public class FileUriExposedException : Java.Lang.RuntimeException
+    {
+        public FileUriExposedException(string message) : base(message) { }
     }
 
     public static class Environment

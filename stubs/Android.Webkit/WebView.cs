@@ -81,7 +81,16 @@ namespace Android.Webkit
         /// <summary>As on Android, the object appears in the next page loaded.</summary>
         public void AddJavascriptInterface(Java.Lang.Object obj, string interfaceName) { interfaces[interfaceName] = obj; }
 
-        public void LoadData(string data, string mimeType, string encoding) { Load("data:" + mimeType + "," + data, data ?? ""); }
+        /// <summary>
+        /// The data is read as a data: URL, as on Android: a '#' ends the page and %XX escapes are decoded.
+        /// </summary>
+        public void LoadData(string data, string mimeType, string encoding)
+        {
+            Load("data:" + mimeType + "," + data, System.Uri.UnescapeDataString((data ?? "").Split('#')[0]));
+        }
+
+        /// <summary>The data is the page as it is.</summary>
+        public void LoadDataWithBaseURL(string baseUrl, string data, string mimeType, string encoding, string historyUrl) { Load(baseUrl ?? "about:blank", data ?? ""); }
 
         /// <summary>"javascript:" runs the script in the current page; any other URL loads an empty page.</summary>
         public void LoadUrl(string url)

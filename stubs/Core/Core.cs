@@ -62,6 +62,19 @@ namespace Android
             Console.WriteLine(line);
         }
 
+        [ThreadStatic] static bool background;
+
+        /// <summary>False on a thread that RunInBackground started.</summary>
+        public static bool OnMainThread => !background;
+
+        /// <summary>Runs the work on a background thread, as the app's own tasks run, and waits for it.</summary>
+        public static void RunInBackground(Action work)
+        {
+            var thread = new System.Threading.Thread(() => { background = true; work(); });
+            thread.Start();
+            thread.Join();
+        }
+
         /// <summary>Queues work for the main thread; it runs when the queue is run.</summary>
         public static void Post(Action action)
         {

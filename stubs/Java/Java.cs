@@ -33,6 +33,11 @@ namespace Java.Lang
         public RuntimeException() { }
         public RuntimeException(string message) : base(message) { }
     }
+
+    public class IllegalArgumentException : RuntimeException
+    {
+        public IllegalArgumentException(string message) : base(message) { }
+    }
 }
 
 namespace Java.Util

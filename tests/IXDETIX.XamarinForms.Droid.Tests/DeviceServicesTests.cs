@@ -63,6 +63,16 @@ namespace IXDETIX.XamarinForms.Droid.Tests
             Assert.Equal((item, "25", "tax(200) + 5"), results[0]);
             Assert.Equal("6", results[1].Item2);
             Assert.StartsWith("Uncaught ReferenceError", results[2].Item2);
+
+            // Shared code on a background thread asks twice before the UI thread gets to either.
+            var second = new WorkItem();
+            Host.RunInBackground(() =>
+            {
+                element.EvaluateJavascript(item, Script, "tax(200) + 5", false);
+                element.EvaluateJavascript(second, Script, "tax(50) + 1", false);
+            });
+            Host.RunUntilIdle();
+            Assert.Equal(new[] { (item, "25", "tax(200) + 5"), (second, "6", "tax(50) + 1") }, results.Skip(3));
         }
 
         static (AlertDialog, EditText, List<EntryPopupClosedArgs>) ShowPopup(EntryPopup popup)
@@ -81,7 +91,7 @@ namespace IXDETIX.XamarinForms.Droid.Tests
             var (dialog, edit, closed) = ShowPopup(new EntryPopup { Text = "old note", Title = "Note", IsSecure = true });
             Assert.Contains("Dialog: Note", Host.Shown);
             Assert.Equal("old note", edit.Text);
-            Assert.Equal(InputTypes.TextVariationPassword, edit.InputType & InputTypes.MaskVariation);
+            Assert.Equal(InputTypes.ClassText | InputTypes.TextVariationPassword, edit.InputType & (InputTypes.MaskClass | InputTypes.MaskVariation));
 
             edit.Text = "new note";
             dialog.GetButton((int)DialogButtonType.Positive).PerformClick();
@@ -128,14 +138,15 @@ namespace IXDETIX.XamarinForms.Droid.Tests
         public void SharingPhoneAndMapHandIntentsToOtherApps()
         {
             TestDevice.Start();
-            PCLSharing.ShareFile("/data/report.pdf", "text/plain");
+            PCLSharing.ShareFile(System.IO.Path.Combine(PCLFileSystem.GetDataFolder(), "report 7.pdf"), "text/plain");
             PCLSharing.EmailFile("Work order 7", "Done.", "a@example.com,b@example.com");
             PCLPhone.LaunchPhone("5551234");
             PCLGeocoding.LaunchMap("1 Main St");
 
             var intents = Host.StartedIntents;
             Assert.Equal(4, intents.Count);
-            Assert.Equal((Intent.ActionView, "file:////data/report.pdf", "application/pdf"), (intents[0].Action, intents[0].Data.ToString(), intents[0].Type));
+            Assert.Equal((Intent.ActionView, "content://com.digital_workorder.fileprovider/external/Skender/report%207.pdf", "application/pdf"), (intents[0].Action, intents[0].Data.ToString(), intents[0].Type));
+            Assert.True(intents[0].Flags.HasFlag(ActivityFlags.GrantReadUriPermission));
             Assert.Equal((Intent.ActionSend, "message/rfc822"), (intents[1].Action, intents[1].Type));
             Assert.Equal(new[] { "a@example.com", "b@example.com" }, intents[1].Extras.GetStringArray(Intent.ExtraEmail));
             Assert.Equal("Work order 7", intents[1].Extras.GetString(Intent.ExtraSubject));
@@ -148,12 +159,15 @@ namespace IXDETIX.XamarinForms.Droid.Tests
         public void OpenPdfTakesTheTypeFromTheExtensionAndToastsWhenNoAppOpensIt()
         {
             TestDevice.Start();
-            PCLPDFOpener.OpenPdf("/data/photo.JPG");
-            PCLPDFOpener.OpenPdf("/data/drawing.dwg");
+            string data = PCLFileSystem.GetDataFolder();
+            PCLPDFOpener.OpenPdf(System.IO.Path.Combine(data, "photo.JPG"));
+            PCLPDFOpener.OpenPdf(System.IO.Path.Combine(data, "drawing.dwg"));
+            PCLPDFOpener.OpenPdf(System.IO.Path.Combine(data, "notes"));
             PCLDevice.ShowToast("Saved");
 
-            Assert.Equal("image/jpeg", Host.StartedIntents.Single().Type);
-            Assert.Contains("Toast: No Application Available to View Attachment", Host.Shown);
+            var intent = Host.StartedIntents.Single();
+            Assert.Equal(("image/jpeg", "content://com.digital_workorder.fileprovider/external/Skender/photo.JPG"), (intent.Type, intent.Data.ToString()));
+            Assert.Equal(2, Host.Shown.Count(l => l == "Toast: No Application Available to View Attachment"));
             Assert.Equal("Toast: Saved", Host.Shown.Last());
         }
 
@@ -172,11 +186,11 @@ namespace IXDETIX.XamarinForms.Droid.Tests
         public void PrintFileQueuesTheWorkorderPage()
         {
             var activity = TestDevice.Start();
-            activity.PrintFile("<html><body><h1>Work order 7</h1></body></html>");
+            activity.PrintFile("<html><body><h1>Work order #7</h1><p>100% done</p></body></html>");
 
             var job = Host.PrintJobs.Single();
             Assert.Equal("Digital Workorder", job.Name);
-            Assert.Equal("<html><body><h1>Work order 7</h1></body></html>", job.Document.Html);
+            Assert.Equal("<html><body><h1>Work order #7</h1><p>100% done</p></body></html>", job.Document.Html);
         }
     }
 }

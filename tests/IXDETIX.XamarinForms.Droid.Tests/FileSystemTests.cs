@@ -73,10 +73,12 @@ namespace IXDETIX.XamarinForms.Droid.Tests
             MainActivity.RequireEncryptAtRest = false;
             try
             {
-                FS.SaveFile("fail" + id, "old", false, false);
-                FS.SaveFile("fail" + id, "bad\uD800x", false, false);
-                Assert.Equal("old", File.ReadAllText(At("fail" + id)));
-                Assert.False(File.Exists(At("fail" + id + ".backup")));
+                FS.SaveFile("fail_" + id, "old", false, false);
+                FS.SaveFile("fail_" + id, "bad\uD800x", true, false);
+                Assert.Equal("old", File.ReadAllText(At("fail_" + id)));
+                Assert.False(File.Exists(At("fail_" + id + ".backup")));
+                Assert.False(File.Exists(At("fail_" + id + ".dirty")));
+                Assert.Contains("Common.SaveFile", File.ReadAllText(At(App.LogFileName)));
 
                 string folder = At("sf" + id);
                 Directory.CreateDirectory(folder);
@@ -138,11 +140,11 @@ namespace IXDETIX.XamarinForms.Droid.Tests
         [Fact]
         public void FindListsByPatternFolderAndCreationDate()
         {
-            File.WriteAllText(At("zz" + id + ".srt"), "1");
+            File.WriteAllText(At("z,z" + id + ".srt"), "1");
             System.Threading.Thread.Sleep(30);
             File.WriteAllText(At("aa" + id + ".srt"), "2");
-            Assert.Equal(new[] { At("zz" + id + ".srt"), At("aa" + id + ".srt") }, FS.FindFilesSortByDate("*" + id + ".srt"));
-            Assert.Equal(new[] { "" }, FS.FindFilesSortByDate("*" + id + ".none"));
+            Assert.Equal(new[] { At("z,z" + id + ".srt"), At("aa" + id + ".srt") }, FS.FindFilesSortByDate("*" + id + ".srt"));
+            Assert.Empty(FS.FindFilesSortByDate("*" + id + ".none"));
             Assert.Equal(2, FS.FindFiles("*" + id + ".srt").Length);
 
             string folder = At("find" + id);

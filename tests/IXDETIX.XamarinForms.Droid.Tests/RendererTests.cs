@@ -78,10 +78,20 @@ namespace IXDETIX.XamarinForms.Droid.Tests
             Assert.NotSame(ddi2, ((ImageView)layout.GetChildAt(0)).Drawable);
             Assert.Equal(144, ((ImageView)layout.GetChildAt(0)).Drawable.IntrinsicWidth); // ticket: 48 px at 160 dpi on a 480 dpi screen
 
+            circle.FileImageSource = "no-such-image.png";
+            Assert.Null(((ImageView)layout.GetChildAt(0)).Drawable);
+
             circle.TextSize = 20;
             Assert.NotSame(layout, r.Control);
             Assert.Equal((r, 1), (r.Control.Parent, r.ChildCount));
             Assert.Equal("12", ((TextView)r.Control.GetChildAt(1)).Text);
+
+            // Null colours and image build the control with the defaults, and later changes reach it.
+            var unset = new BPCircle { TextRGB = null, BackgroundRGB = null, FileImageSource = null };
+            var built = Render<BPCircleRenderer>(unset);
+            Assert.Equal(Color.Black, built.Control.BackgroundColor);
+            unset.Text = "3";
+            Assert.Equal("3", ((TextView)built.Control.GetChildAt(1)).Text);
         }
 
         [Fact]
@@ -102,6 +112,9 @@ namespace IXDETIX.XamarinForms.Droid.Tests
 
             Tap(r, 150, 150);
             Assert.Equal((1, 0), (taps, first));
+            circle.TouchAction = null;
+            Tap(r, 150, 150);
+            Assert.Equal(1, taps);
         }
 
         [Fact]
@@ -200,7 +213,7 @@ namespace IXDETIX.XamarinForms.Droid.Tests
         public void PickerMultipleEditsSelectedValuesThroughItsDialog()
         {
             string changed = null;
-            var picker = new PickerMultiple { Title = "Crew", Items = new Dictionary<string, string> { ["1"] = "A", ["2"] = "B", ["3"] = "C" } };
+            var picker = new PickerMultiple { Title = "Crew", Items = new Dictionary<string, string> { ["1"] = "A", ["2"] = "AB", ["3"] = "C" } };
             picker.SelectedValuesChanged = v => changed = v;
             var r = Render<PickerMultipleRenderer>(picker);
             picker.Load();
@@ -213,20 +226,25 @@ namespace IXDETIX.XamarinForms.Droid.Tests
             var list = (ListView)dialog.ContentView;
             CheckBox Box(int i) => (CheckBox)((ViewGroup)list.GetChildAt(i)).GetChildAt(0);
             Assert.Equal(3, list.ChildCount);
-            foreach (int i in new[] { 0, 1, 2, 1 }) Box(i).PerformClick();
-            Assert.Equal("A,C", picker.SelectedValues);
+            // "A" is part of "AB": each is checked and unchecked on its own.
+            Box(1).PerformClick();
+            Box(0).PerformClick();
+            Assert.Equal("AB,A", picker.SelectedValues);
+            Box(2).PerformClick();
+            Box(0).PerformClick();
+            Assert.Equal("AB,C", picker.SelectedValues);
             Assert.Equal("", field.Text);
             dialog.GetButton(-1).PerformClick();
-            Assert.Equal(("A,C", "A,C"), (field.Text, changed));
+            Assert.Equal(("AB,C", "AB,C"), (field.Text, changed));
             Assert.False(dialog.IsShowing);
 
             field.Text = "typed";
-            Assert.Equal("A,C", field.Text);
+            Assert.Equal("AB,C", field.Text);
 
             // The first tap opened it through the focus; a tap on the focused field clicks it open again.
             Tap(r, 10, 10);
             list = (ListView)Host.Dialogs.Last().ContentView;
-            Assert.Equal(new[] { true, false, true }, Enumerable.Range(0, 3).Select(i => Box(i).Checked));
+            Assert.Equal(new[] { false, true, true }, Enumerable.Range(0, 3).Select(i => Box(i).Checked));
         }
 
         [Fact]
@@ -258,6 +276,8 @@ namespace IXDETIX.XamarinForms.Droid.Tests
             Assert.Equal(150, viewer.HeightRequest);
 
             viewer.LoadHTML("<p>one</p><p>two</p><p>three</p>");
+            Assert.Equal(70, viewer.HeightRequest);
+            viewer.LoadHTML("<p>#1</p><p>100%</p><p>three</p>");
             Assert.Equal(70, viewer.HeightRequest);
 
             r.Control.LoadUrl("javascript:Native('height', 333)");

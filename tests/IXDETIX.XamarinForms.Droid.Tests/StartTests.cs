@@ -19,6 +19,7 @@ namespace IXDETIX.XamarinForms.Droid.Tests
             Assert.True(granted >= 0 && loaded > granted, string.Join("\n", shown));
             Assert.Contains("Activity finished: IXDETIX.XamarinForms.Droid.SplashScreen", shown);
             Assert.Contains("Permission requested: android.permission.CAMERA (code 0)", shown);
+            Assert.Contains("Permission granted: android.permission.ACCESS_COARSE_LOCATION", shown);
             Assert.Equal("Android", App.CurrentPlatform);
             foreach (var holder in new[] { typeof(Shared.PCLFileSystem), typeof(Shared.PCLImages), typeof(Shared.PCLCrypto), typeof(Shared.PCLSharing),
                 typeof(Shared.PCLPDFOpener), typeof(Shared.PCLDevice), typeof(Shared.PCLPhone), typeof(Shared.PCLUpload), typeof(Shared.PCLGeocoding) })
@@ -45,6 +46,15 @@ namespace IXDETIX.XamarinForms.Droid.Tests
             int loaded = shown.IndexOf("Application loaded: IXDETIX.XamarinForms.App");
             Assert.True(denied >= 0 && askedAgain > denied && granted > askedAgain && loaded > granted, string.Join("\n", shown));
             Assert.Single(shown, l => l.StartsWith("Application loaded"));
+
+            // After "don't ask again" the app stops asking instead of asking on and on.
+            Host.Reset();
+            Host.DenyForever("android.permission.WRITE_EXTERNAL_STORAGE");
+            Assert.True(System.Threading.Tasks.Task.Run(() => Launcher.Program.Start()).Wait(10000), "still asking");
+            Assert.Single(Host.Shown, l => l.StartsWith("Permission requested: android.permission.WRITE_EXTERNAL_STORAGE"));
+            Assert.DoesNotContain(Host.Shown, l => l.StartsWith("Application loaded"));
+            Host.Reset();
+            Launcher.Program.Start();
         }
     }
 }

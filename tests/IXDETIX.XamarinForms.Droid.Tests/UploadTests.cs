@@ -76,20 +76,24 @@ namespace IXDETIX.XamarinForms.Droid.Tests
 
             App.CurrentUser.SecurityToken = "wrong";
             Shared.PCLUpload.UploadFile(file, "Report", UploadPage);
-            Assert.Equal(new[] { "Upload | Report", "Upload | Upload of " + name + ".bin failed: 403 Forbidden" }, Notifications());
+            Assert.Equal(new[] { "Upload | Report", "Upload | Upload of " + name + ".bin failed: 403 Forbidden", "Failed | Upload of " + name + ".bin failed: 403 Forbidden" }, Notifications());
 
             // A URL the server does not answer at, then no server at all.
             App.CurrentUser.SecurityToken = Token;
             Host.Reset();
             Shared.PCLUpload.UploadFile(file, "Report", server.Url.Replace("/Interface30.aspx", "/Other.aspx"));
-            Assert.Equal("Upload | Upload of " + name + ".bin failed: 404 Not Found", Notifications().Last());
+            Assert.Equal("Failed | Upload of " + name + ".bin failed: 404 Not Found", Notifications().Last());
             server.Stop();
             Host.Reset();
             Shared.PCLUpload.UploadFile(file, "Report", UploadPage);
             server.Start();
 
-            Assert.StartsWith("Upload | Upload of " + name + ".bin failed: ", Notifications().Last());
+            Assert.StartsWith("Failed | Upload of " + name + ".bin failed: ", Notifications().Last());
             Assert.DoesNotContain(Host.Shown, l => l.StartsWith("Toast:") || l.Contains("Done"));
+
+            // A file gone before its upload runs is reported too, not left at "Upload".
+            Shared.PCLUpload.UploadFile(file + ".gone", "Report", UploadPage);
+            Assert.Equal(("Upload | Report", "Failed"), (Notifications()[^2], Host.Notifications[52273].Title));
             Assert.False(File.Exists(Path.Combine(server.ReceivedFolder, name + ".bin")));
         }
 
