@@ -34,6 +34,7 @@ namespace IXDETIX.XamarinForms.Droid
         public static bool RequireEncryptAtRest = true;
 
         private App formsApp = null;
+        static bool handlersAdded;
 
         /// <summary>
         /// Startup order: publish the instance, bind the platform delegates, then init Forms, and
@@ -68,6 +69,12 @@ namespace IXDETIX.XamarinForms.Droid
                 AskForPermissions();
             }
 
+            // Both handlers below go on static events, so only the first creation adds them; a
+            // recreated activity would otherwise add another of each.
+            if (handlersAdded)
+                return;
+            handlersAdded = true;
+
             // Copies each Forms view's StyleId into the native content description so views can be
             // found by accessibility tools.
             Xamarin.Forms.Forms.ViewInitialized += (sender, e) =>
@@ -78,8 +85,6 @@ namespace IXDETIX.XamarinForms.Droid
                     }
                 };
 
-            // Registered on every creation, so a recreated activity adds another crash-logging
-            // handler.
             AppDomain.CurrentDomain.UnhandledException += (sender, e) =>
             {
                 var exception = (Exception)e.ExceptionObject;
@@ -182,11 +187,10 @@ namespace IXDETIX.XamarinForms.Droid
             base.OnRequestPermissionsResult(requestCode, permissions, grantResults);
 
             // Only request code 1, the startup storage request, drives loading; the later requests
-            // use code 0 and are ignored here.
-            if (requestCode == 1)
+            // use code 0 and are ignored here. An interrupted request has no results and counts as
+            // cancelled.
+            if (requestCode == 1 && grantResults.Length > 0)
             {
-                // Assumes one result for the one permission requested with code 1; an empty result
-                // array would throw here.
                 if (grantResults[0] == Permission.Granted)
                 {
                     // Request granted, chain the remaining permission requests
@@ -257,9 +261,9 @@ namespace IXDETIX.XamarinForms.Droid
 
         void LaunchPhone(string number)
         {
-            // The number is appended unescaped and opened in the dialer, which lets the user
-            // confirm before calling.
-            var PhoneUri = Android.Net.Uri.Parse("tel:" + number);
+            // The number is encoded, so a '#' stays in it, and opened in the dialer, which lets the
+            // user confirm before calling.
+            var PhoneUri = Android.Net.Uri.Parse("tel:" + Android.Net.Uri.Encode(number));
             Intent intent = new Intent(Intent.ActionDial, PhoneUri);
             StartActivity(intent);
         }
@@ -268,7 +272,7 @@ namespace IXDETIX.XamarinForms.Droid
         {
             // 0,0 with a query makes the map app search for the address text instead of using
             // coordinates.
-            var MapUri = Android.Net.Uri.Parse("geo:0,0?q=" + address);
+            var MapUri = Android.Net.Uri.Parse("geo:0,0?q=" + Android.Net.Uri.Encode(address));
             Intent intent = new Intent(Intent.ActionView, MapUri);
             StartActivity(intent);
         }

@@ -142,6 +142,10 @@ namespace IXDETIX.XamarinForms.Droid.Renderers
         }
         else
         {
+          // The new page has replaced the one Native() was injected into, so it is injected again.
+          WebViewerRenderer renderer;
+          if (webViewer.TryGetTarget(out renderer))
+            renderer.InjectNativeFunctionScript();
           view.LoadUrl("javascript:Native('height',document.body.offsetHeight);");
         }
       }

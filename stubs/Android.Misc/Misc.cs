@@ -36,6 +36,9 @@ namespace Android.Net
         readonly string text;
         Uri(string text) { this.text = text; }
         public static Uri Parse(string uriString) => new Uri(uriString);
+        /// <summary>Percent-encodes each UTF-8 byte but letters, digits and _-!.~'()*.</summary>
+        public static string Encode(string s) => s == null ? null : string.Concat(System.Text.Encoding.UTF8.GetBytes(s)
+            .Select(b => char.IsAsciiLetterOrDigit((char)b) || "_-!.~'()*".IndexOf((char)b) >= 0 ? ((char)b).ToString() : "%" + b.ToString("X2")));
         /// <summary>The part before the first ':', null when there is none.</summary>
         public string Scheme => text.IndexOf(':') > 0 ? text.Substring(0, text.IndexOf(':')) : null;
         public override string ToString() => text;

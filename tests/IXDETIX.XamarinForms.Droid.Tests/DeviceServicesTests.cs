@@ -152,7 +152,7 @@ namespace IXDETIX.XamarinForms.Droid.Tests
             Assert.Equal("Work order 7", intents[1].Extras.GetString(Intent.ExtraSubject));
             Assert.Equal("Done.", intents[1].Extras.GetString(Intent.ExtraText));
             Assert.Equal((Intent.ActionDial, "tel:5551234"), (intents[2].Action, intents[2].Data.ToString()));
-            Assert.Equal((Intent.ActionView, "geo:0,0?q=1 Main St"), (intents[3].Action, intents[3].Data.ToString()));
+            Assert.Equal((Intent.ActionView, "geo:0,0?q=1%20Main%20St"), (intents[3].Action, intents[3].Data.ToString()));
         }
 
         [Fact]
