@@ -36,9 +36,8 @@ namespace Android.Net
         readonly string text;
         Uri(string text) { this.text = text; }
         public static Uri Parse(string uriString) => new Uri(uriString);
-        /// <summary>Percent-encodes each UTF-8 byte but letters, digits and _-!.~'()*.</summary>
-        public static string Encode(string s) => s == null ? null : string.Concat(System.Text.Encoding.UTF8.GetBytes(s)
-            .Select(b => char.IsAsciiLetterOrDigit((char)b) || "_-!.~'()*".IndexOf((char)b) >= 0 ? ((char)b).ToString() : "%" + b.ToString("X2")));
+        /// <summary>Percent-encodes each UTF-8 byte but letters, digits and -._~ (Android also leaves !'()*).</summary>
+        public static string Encode(string s) => s == null ? null : System.Uri.EscapeDataString(s);
         /// <summary>The part before the first ':', null when there is none.</summary>
         public string Scheme => text.IndexOf(':') > 0 ? text.Substring(0, text.IndexOf(':')) : null;
         public override string ToString() => text;
@@ -137,7 +136,7 @@ namespace Android.Support.V4.Content
                 string dir = System.IO.Path.GetFullPath(System.IO.Path.Combine(Android.OS.Environment.ExternalStorageDirectory.Path, (string)root.Attribute("path") ?? ".")).TrimEnd('/') + "/";
                 if (path.StartsWith(dir))
                     return Android.Net.Uri.Parse("content://" + authority + "/" + (string)root.Attribute("name") + "/"
-                        + string.Join("/", path.Substring(dir.Length).Split('/').Select(System.Uri.EscapeDataString)));
+                        + string.Join("/", path.Substring(dir.Length).Split('/').Select(Android.Net.Uri.Encode)));
             }
             throw new Java.Lang.IllegalArgumentException("Failed to find configured root that contains " + path);
         }
