@@ -322,7 +322,7 @@ namespace IXDETIX.XamarinForms.Droid
                 NotificationManager notificationManager = GetSystemService(Context.NotificationService) as NotificationManager;
 
                 Intent intent = new Intent(this, typeof(IXDETIX.XamarinForms.Droid.MainActivity));
-                Notification notification = new Notification(IXDETIX.XamarinForms.R.Drawable.ddi2, title);
+                Notification notification = new Notification(Resource.Drawable.ddi2, title);
                 notification.Flags = NotificationFlags.AutoCancel;
                 // Tapping opens this activity, and AutoCancel removes the notification after the
                 // tap.
@@ -374,7 +374,7 @@ namespace IXDETIX.XamarinForms.Droid
                         Notification.Builder builder = new Notification.Builder(this)
                         .SetContentIntent(resultPendingIntent)
                         .SetContentTitle(Message)
-                        .SetSmallIcon(IXDETIX.XamarinForms.R.Drawable.ddi2);
+                        .SetSmallIcon(Resource.Drawable.ddi2);
 
                         // Create new Inbox Style Notification
                         Notification.InboxStyle inbox = new Notification.InboxStyle();
@@ -417,7 +417,7 @@ namespace IXDETIX.XamarinForms.Droid
 
         private Notification createNativeNotification(int badgeNumber, string title)
         {
-            Notification.Builder builder = new Notification.Builder(Android.App.Application.Context).SetContentTitle(title).SetTicker(title).SetNumber(badgeNumber).SetSmallIcon(IXDETIX.XamarinForms.R.Drawable.ddi2);
+            Notification.Builder builder = new Notification.Builder(Android.App.Application.Context).SetContentTitle(title).SetTicker(title).SetNumber(badgeNumber).SetSmallIcon(Resource.Drawable.ddi2);
             return builder.Build();
         }
 
