@@ -218,7 +218,7 @@ namespace IXDETIX.XamarinForms.Droid
         /// </summary>
         bool AskForPermissions()
         {
-            if (Android.OS.Build.VERSION.SdkInt >= (BuildVersionCodes)23)
+            if (Android.OS.Build.VERSION.SdkInt >= BuildVersionCodes.M)
             {
                 // The missing permissions are requested together, since Android handles one request
                 // at a time; code 0 is not acted on by the result callback.

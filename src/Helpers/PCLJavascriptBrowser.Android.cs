@@ -167,7 +167,7 @@ namespace IXDETIX.XamarinForms.Droid.Helpers
                this._webView.LoadData("<html><head></head><body></body></html>", "text/html", "UTF-8");
                // EvaluateJavascript exists only from API 19; older versions fall back to a
                // javascript: URL.
-               if ((int)Build.VERSION.SdkInt >= 19)
+               if (Build.VERSION.SdkInt >= BuildVersionCodes.Kitkat)
                {
                    this._webView.EvaluateJavascript(this.JavaScriptString, new JavaScriptResult());
                }

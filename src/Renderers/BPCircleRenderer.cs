@@ -47,7 +47,7 @@ namespace IXDETIX.XamarinForms.Droid.Renderers
 
             // Below API 18 the layer is drawn in software, since the circular clip in DrawChild
             // relies on Canvas.ClipPath.
-            if(e.OldElement==null && (int)Build.VERSION.SdkInt < 18)
+            if(e.OldElement==null && Build.VERSION.SdkInt < BuildVersionCodes.JellyBeanMr2)
                 this.SetLayerType(LayerType.Software, null);
 
            

@@ -43,7 +43,7 @@ namespace IXDETIX.XamarinForms.Droid.Renderers
           // The injected Native() script calls Xamarin.call, so the name registered here must stay
           // "Xamarin". Below API 17 a page could reach every public method of the object through
           // reflection, so it is registered only from API 17.
-          if ((int)Build.VERSION.SdkInt >= 17)
+          if (Build.VERSION.SdkInt >= BuildVersionCodes.JellyBeanMr1)
             webView.AddJavascriptInterface(new Xamarin(this), "Xamarin");
           // Reports PreferredHeight before any page loads, so the element starts at that height.
           webviewer.LoadFinished(webviewer.PreferredHeight);
@@ -132,7 +132,7 @@ namespace IXDETIX.XamarinForms.Droid.Renderers
 
         // API 19 and later read the height directly. Older versions send it back through the
         // injected Native() and Xamarin.call.
-        if ((int)Build.VERSION.SdkInt >= 19)
+        if (Build.VERSION.SdkInt >= BuildVersionCodes.Kitkat)
         {
           WebViewerRenderer renderer;
           if (webViewer.TryGetTarget(out renderer))

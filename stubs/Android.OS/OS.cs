@@ -61,7 +61,7 @@ namespace Android.OS
         public RemoteException(string message) : base(message) { }
     }
 
-    public enum BuildVersionCodes { P = 28 }
+    public enum BuildVersionCodes { Froyo = 8, JellyBeanMr1 = 17, JellyBeanMr2 = 18, Kitkat = 19, M = 23, P = 28 }
 
     public static class Build
     {

@@ -28,7 +28,7 @@ namespace PushSharp.Client
         /// <summary>GCM needs API 8 or later.</summary>
         public static void CheckDevice(Context context)
         {
-            if (Build.VERSION.SdkInt < (BuildVersionCodes)8) throw new InvalidOperationException("Device must be at least API Level 8");
+            if (Build.VERSION.SdkInt < BuildVersionCodes.Froyo) throw new InvalidOperationException("Device must be at least API Level 8");
         }
 
         /// <summary>The manifest must declare the app's push receiver and its service.</summary>
