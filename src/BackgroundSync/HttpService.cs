@@ -155,7 +155,7 @@ namespace IXDETIX.XamarinForms.Droid.BackgroundSync
                 }
                 catch (Exception ex)
                 {
-                    Android.Util.Log.Debug(TAG, "There was a problem sending the message. " + ex.Message.ToString());
+                    Android.Util.Log.Debug(TAG, "There was a problem sending the message. " + ex.Message);
                 }
             }
         }
@@ -165,7 +165,7 @@ namespace IXDETIX.XamarinForms.Droid.BackgroundSync
             Android.Util.Log.Debug(TAG, description + " " + current.ToString() + " of " + total.ToString());
             // Progress is rounded to two decimals, for example 3 of 8 gives 37.5. A total of zero
             // makes the decimal division throw DivideByZeroException.
-            decimal percentage = Math.Round(Convert.ToDecimal(Convert.ToDecimal(current) / Convert.ToDecimal(total) * 100), 2);
+            decimal percentage = Math.Round(Convert.ToDecimal(current) / Convert.ToDecimal(total) * 100, 2);
             SendToClient(2, "Upload (" + percentage.ToString() + "%)", description);
         }
 

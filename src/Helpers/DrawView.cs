@@ -108,7 +108,7 @@ namespace IXDETIX.XamarinForms.Droid.Helpers
                 using (var stream = new System.IO.FileStream(BackgroundImage, System.IO.FileMode.Create, System.IO.FileAccess.Write))
                 {
                     // JPEG quality 30, so every commit recompresses the photo with loss.
-                    CanvasBitmap.Compress(Bitmap.CompressFormat.Jpeg, Convert.ToInt32(30), stream);
+                    CanvasBitmap.Compress(Bitmap.CompressFormat.Jpeg, 30, stream);
                     stream.Close();
                     stream.Dispose();
                 }
@@ -118,7 +118,7 @@ namespace IXDETIX.XamarinForms.Droid.Helpers
             {
                 using (var stream = new System.IO.FileStream(BackgroundImageTmp, System.IO.FileMode.Create, System.IO.FileAccess.Write))
                 {
-                    CanvasBitmap.Compress(Bitmap.CompressFormat.Jpeg, Convert.ToInt32(30), stream);
+                    CanvasBitmap.Compress(Bitmap.CompressFormat.Jpeg, 30, stream);
                     stream.Close();
                     stream.Dispose();
                 }
@@ -164,9 +164,8 @@ namespace IXDETIX.XamarinForms.Droid.Helpers
             }
             if (PCLFileSystem.FileExists(BackgroundImageTmp))
             {
-                string BackgroundImageFile = BackgroundImageTmp;
                 var options = new BitmapFactory.Options() { InMutable = true, InSampleSize = 1 };
-                using (var sourceBitmap = BitmapFactory.DecodeFile(BackgroundImageFile, options))
+                using (var sourceBitmap = BitmapFactory.DecodeFile(BackgroundImageTmp, options))
                 {
                     if (sourceBitmap != null)
                     {

@@ -273,7 +273,7 @@ namespace IXDETIX.XamarinForms.Droid.Helpers
         {
             return str.Replace(@"\", "_").Replace(@"/", "_").Replace(@":", "_").Replace(@"*", "_").Replace(@"?", "_")
                 .Replace(@"""", "_").Replace(@"<", "_").Replace(@">", "_").Replace(@"|", "_").Replace(@",", "_").Replace(Environment.NewLine, "_")
-                .Replace(Convert.ToChar(10), '_').Replace(Convert.ToChar(13), '_');
+                .Replace('\n', '_').Replace('\r', '_');
         }
         /// <summary>
         /// With encryption at rest on, text that already matches Base64 is taken to be encrypted

@@ -23,7 +23,7 @@ namespace IXDETIX.XamarinForms.Droid.Helpers
                 {
                     StringBuilder strReturnedAddress = new StringBuilder();
 
-                    ((MainActivity)MainActivity.Instance).RunOnUiThread(delegate ()
+                    MainActivity.Instance.RunOnUiThread(delegate ()
                     {
                         Address address = addresses[0];
                         // MaxAddressLineIndex is inclusive, so every line up to it is taken; line 0

@@ -24,13 +24,12 @@ namespace IXDETIX.XamarinForms.Droid.Helpers
             if (!PCLFileSystem.FileExists(fullpath))
                 return;
 
-            string path = fullpath;
             BitmapFactory.Options options = new BitmapFactory.Options();
             options.InMutable = true;
             // Decodes at half width and half height, so every rotation also shrinks the photo to a
             // quarter of its pixels.
             options.InSampleSize = 2;
-            using (Bitmap bitmap = BitmapFactory.DecodeFile(path, options))
+            using (Bitmap bitmap = BitmapFactory.DecodeFile(fullpath, options))
             {
                 if (bitmap != null)
                 {
@@ -68,13 +67,12 @@ namespace IXDETIX.XamarinForms.Droid.Helpers
 
             try
             {
-                string path = fullpath;
                 BitmapFactory.Options options = new BitmapFactory.Options();
                 options.InMutable = true;
                 // The half-size decode happens before scaling, so ratio is computed against the
                 // halved height, not the file's real height.
                 options.InSampleSize = 2;
-                using (Bitmap bitmap = BitmapFactory.DecodeFile(path, options))
+                using (Bitmap bitmap = BitmapFactory.DecodeFile(fullpath, options))
                 {
 
                     if (bitmap != null)
@@ -135,13 +133,12 @@ namespace IXDETIX.XamarinForms.Droid.Helpers
                     break;
             }
 
-            string path = ImagePath;
             BitmapFactory.Options options = new BitmapFactory.Options();
             options.InMutable = true;
             // Full-resolution decode with InMutable, since the Canvas draws directly into this
             // bitmap.
             options.InSampleSize = 1;
-            using (Bitmap bitmap = BitmapFactory.DecodeFile(path, options))
+            using (Bitmap bitmap = BitmapFactory.DecodeFile(ImagePath, options))
             {
 
                 Canvas canvas = new Canvas(bitmap);
@@ -150,7 +147,7 @@ namespace IXDETIX.XamarinForms.Droid.Helpers
                 paint.SetStyle(Paint.Style.FillAndStroke);
                 paint.Color = oColor;
                 // The font size is scaled down to 40 percent of the requested value.
-                paint.TextSize = ((float)iFontSize) * 0.4f;
+                paint.TextSize = iFontSize * 0.4f;
                 Rect rectText = new Rect();
                 paint.GetTextBounds(sText, 0, sText.Length, rectText);
 

@@ -155,7 +155,7 @@ namespace IXDETIX.XamarinForms.Droid.Helpers
                 this.JavaScriptString = script + Environment.NewLine + "function f(){return " + formula + ";}" + Environment.NewLine + "console.log(f());";
             }
             string javaScript = this.JavaScriptString;
-             ((Activity)MainActivity.Instance).RunOnUiThread(() =>
+             MainActivity.Instance.RunOnUiThread(() =>
            {
                // Calls made before the UI thread gets to this one have changed the fields since,
                // so they are set again for this call's own script, formula and work item.

@@ -118,7 +118,7 @@ namespace IXDETIX.XamarinForms.Droid.Helpers
         {
             BindToService();
 
-            ((Activity)MainActivity.Instance).RunOnUiThread(() =>
+            MainActivity.Instance.RunOnUiThread(() =>
             {
                 Messenger messenger = new Messenger(new HttpServiceClientHandler());
 
@@ -127,8 +127,7 @@ namespace IXDETIX.XamarinForms.Droid.Helpers
                 var msg = Message.Obtain(null, 1);
                 var bundle = new Bundle();
                 bundle.PutString("FilePath", filePath);
-                string Datafolder = PCLFileSystem.GetDataFolder();
-                bundle.PutString("DataFolder", Datafolder);
+                bundle.PutString("DataFolder", PCLFileSystem.GetDataFolder());
                 bundle.PutString("Description", description);
                 // The upload goes to the interface endpoint beside the upload page; for example
                 // ".../Upload.aspx" becomes ".../Interface30.aspx". A URL without that segment is
@@ -168,8 +167,7 @@ namespace IXDETIX.XamarinForms.Droid.Helpers
             var bundle = new Bundle();
             bundle.PutString("APIUrl", url);
             bundle.PutString("SecurityToken", App.CurrentUser.SecurityToken);
-            string Datafolder = PCLFileSystem.GetDataFolder();
-            bundle.PutString("DataFolder", Datafolder);
+            bundle.PutString("DataFolder", PCLFileSystem.GetDataFolder());
 
             msg.Data = bundle;
             try

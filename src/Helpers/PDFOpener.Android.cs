@@ -25,7 +25,7 @@ namespace IXDETIX.XamarinForms.Droid.Helpers
             var extension = Path.GetExtension(filePath).ToLower();
 
             //file Mime type 
-            var mimetype = MimeTypeMap.Singleton.GetMimeTypeFromExtension(Path.GetExtension(filePath).ToLower().TrimStart('.'));
+            var mimetype = MimeTypeMap.Singleton.GetMimeTypeFromExtension(extension.TrimStart('.'));
 
             //open file
             intent.SetDataAndType(parsed, mimetype);

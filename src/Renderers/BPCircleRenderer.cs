@@ -104,7 +104,7 @@ namespace IXDETIX.XamarinForms.Droid.Renderers
             try
             {
  
-                circle = Element as BPCircle;
+                circle = Element;
                 MainLayout = new RelativeLayout(Context);
                 iv = new ImageView(Context);
                 lbl = new TextView(Context);
