@@ -76,17 +76,17 @@ namespace IXDETIX.XamarinForms.Droid.Helpers
     {
       // Expects "rgb(r,g,b)". A part that fails to parse becomes 0, because TryParse sets its out
       // value to 0 on failure.
-      string[] ManualSignaturePadColor = RGB.Replace("rgb(", "").Replace(")", "").Split(',');
+      string[] rgbParts = RGB.Replace("rgb(", "").Replace(")", "").Split(',');
 
       int r = 100;
-      int b = 100;
       int g = 100;
+      int b = 100;
 
-      int.TryParse(ManualSignaturePadColor[0], out r);
-      int.TryParse(ManualSignaturePadColor[1], out b);
-      int.TryParse(ManualSignaturePadColor[2], out g);
+      int.TryParse(rgbParts[0], out r);
+      int.TryParse(rgbParts[1], out g);
+      int.TryParse(rgbParts[2], out b);
 
-      return Android.Graphics.Color.Rgb(r, b, g);
+      return Android.Graphics.Color.Rgb(r, g, b);
     }
 
 

@@ -15,8 +15,8 @@ namespace IXDETIX.XamarinForms.Droid.Helpers
             using HMACSHA1 hmacSha1 = new HMACSHA1();
             hmacSha1.Key = key;
             byte[] buffer = Encoding.ASCII.GetBytes(data);
-            byte[] encryptedResult = hmacSha1.ComputeHash(buffer);
-            return Convert.ToBase64String(encryptedResult);
+            byte[] hash = hmacSha1.ComputeHash(buffer);
+            return Convert.ToBase64String(hash);
         }
         public static byte[] GetASCIIBytes(string valuetoencode)
         {

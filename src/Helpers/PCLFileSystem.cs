@@ -694,10 +694,10 @@ namespace IXDETIX.XamarinForms.Droid.Helpers
             {
                 s.Password = null;
                 s.SetLevel(9);
-                string DeletedPath = IXDETIX.XamarinForms.Common.DataFolder;
+                string DataPath = IXDETIX.XamarinForms.Common.DataFolder;
 
-                int folderOffset = DeletedPath.Length + (IXDETIX.XamarinForms.Common.DataFolder.EndsWith("\\") ? 0 : 1);
-                CompressFolder(s, DeletedPath, folderOffset);
+                int folderOffset = DataPath.Length + (IXDETIX.XamarinForms.Common.DataFolder.EndsWith("\\") ? 0 : 1);
+                CompressFolder(s, DataPath, folderOffset);
 
                 s.Finish();
                 s.Close();

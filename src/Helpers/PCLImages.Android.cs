@@ -36,7 +36,7 @@ namespace IXDETIX.XamarinForms.Droid.Helpers
                     Matrix matrix = new Matrix();
                     matrix.PostRotate(degrees);
 
-                    using (Bitmap bitmap2 = Bitmap.CreateBitmap(bitmap, 0, 0, bitmap.Width, bitmap.Height, matrix, true))
+                    using (Bitmap rotatedBitmap = Bitmap.CreateBitmap(bitmap, 0, 0, bitmap.Width, bitmap.Height, matrix, true))
                     {
                         // Create truncates, so no trailing bytes of the old file stay behind a
                         // shorter JPEG.
@@ -44,11 +44,11 @@ namespace IXDETIX.XamarinForms.Droid.Helpers
                         {
                             // Quality 30 is heavy lossy compression; rotating the same file
                             // repeatedly degrades it each time.
-                            bitmap2.Compress(Bitmap.CompressFormat.Jpeg, 30, stream);
+                            rotatedBitmap.Compress(Bitmap.CompressFormat.Jpeg, 30, stream);
                             stream.Close(); //flush
                             stream.Dispose();
                         }
-                        bitmap2.Dispose();
+                        rotatedBitmap.Dispose();
                     }
                     bitmap.Dispose();
                 }
@@ -83,17 +83,17 @@ namespace IXDETIX.XamarinForms.Droid.Helpers
 
                         int newwidth = Convert.ToInt32(Decimal.Round(Convert.ToDecimal(bitmap.Width) * ratio, 0));
                         int newheight = Convert.ToInt32(Decimal.Round(Convert.ToDecimal(bitmap.Height) * ratio, 0));
-                        using (Bitmap bitmap2 = Bitmap.CreateScaledBitmap(bitmap, newwidth, newheight, false))
+                        using (Bitmap scaledBitmap = Bitmap.CreateScaledBitmap(bitmap, newwidth, newheight, false))
                         {
                             // Writes to a side file first, so the original is only replaced once
                             // encoding has finished.
                             using (var stream = new FileStream(fullpath + ".tmp", FileMode.OpenOrCreate, FileAccess.Write))
                             {
-                                bitmap2.Compress(Bitmap.CompressFormat.Jpeg, 30, stream);
+                                scaledBitmap.Compress(Bitmap.CompressFormat.Jpeg, 30, stream);
                                 stream.Close(); //flush
                                 stream.Dispose();
                             }
-                            bitmap2.Dispose();
+                            scaledBitmap.Dispose();
                         }
                         bitmap.Dispose();
 

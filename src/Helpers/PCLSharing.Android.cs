@@ -15,13 +15,13 @@ namespace IXDETIX.XamarinForms.Droid.Helpers
         {
             Android.Net.Uri path = Android.Support.V4.Content.FileProvider.GetUriForFile(MainActivity.Instance, MainActivity.Instance.PackageName + ".fileprovider", new Java.IO.File(file));
 
-            Intent intentScrubberPDF = new Intent(Intent.ActionView);
-            intentScrubberPDF.SetDataAndType(path, "application/pdf");
-            intentScrubberPDF.SetFlags(ActivityFlags.NewTask | ActivityFlags.ClearWhenTaskReset | ActivityFlags.GrantReadUriPermission);
+            Intent pdfIntent = new Intent(Intent.ActionView);
+            pdfIntent.SetDataAndType(path, "application/pdf");
+            pdfIntent.SetFlags(ActivityFlags.NewTask | ActivityFlags.ClearWhenTaskReset | ActivityFlags.GrantReadUriPermission);
 
             try
             {
-                MainActivity.Instance.StartActivity(intentScrubberPDF);
+                MainActivity.Instance.StartActivity(pdfIntent);
             }
             catch
             {

@@ -108,7 +108,7 @@ namespace IXDETIX.XamarinForms.Droid.Renderers
       AlertDialog _dialog = new AlertDialog.Builder(context).Create();
       _dialog.SetTitle(Title);
       _dialog.SetView(listview);
-      _dialog.SetButton("OK", handllerNotingButton);
+      _dialog.SetButton("OK", OkButton_Click);
       _dialog.Show();
     }
 
@@ -116,7 +116,7 @@ namespace IXDETIX.XamarinForms.Droid.Renderers
     /// stopflag is set before Text changes so the resulting AfterTextChanged call accepts the new
     /// value.
     /// </summary>
-    private void handllerNotingButton(object sender, DialogClickEventArgs e)
+    private void OkButton_Click(object sender, DialogClickEventArgs e)
     {
       stopflag = true;
       AnswerText.Text = pickermultiple.SelectedValues;
