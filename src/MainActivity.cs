@@ -332,7 +332,7 @@ namespace IXDETIX.XamarinForms.Droid
                 {
                     // A fixed id means each new message replaces the previous one instead of
                     // stacking.
-                    notificationManager.Notify(52273, notification);
+                    notificationManager.Notify(BackgroundSync.HttpService.NOTIFICATION_ID, notification);
                 }
                 catch (Exception)
                 {
@@ -404,8 +404,8 @@ namespace IXDETIX.XamarinForms.Droid
 
                         Notification notification = builder.Build();
 
-                        // Id 0 is kept apart from the 52273 used for single messages, so the two
-                        // do not replace each other.
+                        // Id 0 is kept apart from the NOTIFICATION_ID used for single messages, so
+                        // the two do not replace each other.
                         mNotificationManager.Notify(0, notification);
                     }
                 });

@@ -16,7 +16,7 @@ namespace IXDETIX.XamarinForms.Droid.BackgroundSync
     [Service(Name = "com.digital_workorder.IXDETIXHttpService", Process = "com.digital_workorder.IXDETIXHttpService", IsolatedProcess = false, Exported = false)]
     public class HttpService : IntentService
     {
-        const int NOTIFICATION_ID = 52273;
+        public const int NOTIFICATION_ID = 52273;
         Messenger messenger;
         String TAG = "IXDETIXHttpService";
 
